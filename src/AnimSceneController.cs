@@ -216,9 +216,8 @@ public class AnimSceneController : MonoBehaviour
     {
         if (isFade)
         {
-            // Image alpha is 0 to 1, so the check against 255 always holds and alpha keeps growing
-            // while isFade is on.
-            if (fadePanel.transform.GetComponent<Image>().color.a < 255)
+            // Image alpha is 0 to 1, so the fade-in stops adding once alpha reaches 1.
+            if (fadePanel.transform.GetComponent<Image>().color.a < 1)
             {
                 // Per frame, not per second: +0.075 reaches full in about 14 frames, -0.05 clears
                 // in 20.

@@ -19,8 +19,7 @@ public class GizmoObject : MonoBehaviour {
 		// In other words, you cannot "add" one transformation to another and expect these additions to be cumulative.
 		Matrix4x4 cubeTransform = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one * GSize);
 		Gizmos.matrix = cubeTransform;
-		// The matrix already holds GSize, so this second scale makes the drawn cube GSize squared
-		// in size.
-		Gizmos.DrawCube(Vector3.zero, Vector3.one *GSize);
+		// The matrix already holds GSize, so the unit cube drawn under it has side GSize.
+		Gizmos.DrawCube(Vector3.zero, Vector3.one);
 	}
 }

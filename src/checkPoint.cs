@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class checkPoint : MonoBehaviour
+{
+    public static int number_of_checkpoints;
+}
