@@ -244,12 +244,9 @@ public static class Engine
             if (now == before[i]) continue;
             foreach (var c in go.components.ToArray())
             {
+                if (!now && c is MonoBehaviour mb) StopCoroutines(mb);
                 if (!(c is Behaviour b) || c.destroyed || !c.awoken) continue;
-                if (!now)
-                {
-                    if (b is MonoBehaviour mb) StopCoroutines(mb);
-                    if (b.live) { b.live = false; Message(b, "OnDisable"); }
-                }
+                if (!now) { if (b.live) { b.live = false; Message(b, "OnDisable"); } }
                 else if (b.enabled && !b.live && go.activeInHierarchy) { b.live = true; Message(b, "OnEnable"); }
             }
         }
@@ -446,17 +443,11 @@ public static class Debug
         Application.Raise(msg, trace, type);
     }
     public static void Log(object message) => Emit(message == null ? "Null" : message.ToString(), "", LogType.Log);
-    public static void Log(object message, Object context) => Log(message);
     public static void LogWarning(object message) => Emit(message == null ? "Null" : message.ToString(), "", LogType.Warning);
-    public static void LogWarning(object message, Object context) => LogWarning(message);
     public static void LogError(object message) => Emit(message == null ? "Null" : message.ToString(), "", LogType.Error);
-    public static void LogError(object message, Object context) => LogError(message);
     public static void LogException(Exception exception) => Emit(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
-    public static void LogException(Exception exception, Object context) => LogException(exception);
-    public static void DrawRay(Vector3 start, Vector3 dir) { }
-    public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-    public static void DrawLine(Vector3 start, Vector3 end) { }
-    public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
+    public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
+    public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
 }
 
 public static class Application

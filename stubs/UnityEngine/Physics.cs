@@ -79,7 +79,7 @@ public struct RaycastHit
     public Vector3 normal { get; set; }
     public float distance { get; set; }
     public Collider collider => col;
-    public Transform transform => col != null ? col.transform : null;
+    public Transform transform { get { if (col == null) return null; var r = col.attachedRigidbody; return r != null ? r.transform : col.transform; } }
     public Rigidbody rigidbody => col != null ? col.attachedRigidbody : null;
 }
 
@@ -113,17 +113,8 @@ public static class Physics
         return l;
     }
 
-    public static bool Raycast(Vector3 origin, Vector3 direction) => Cast(origin, 0, direction, out _, Mathf.Infinity, DefaultRaycastLayers);
-    public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Cast(origin, 0, direction, out _, maxDistance, DefaultRaycastLayers);
-    public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => Cast(origin, 0, direction, out _, maxDistance, layerMask);
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Cast(origin, 0, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) => Cast(origin, 0, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) => Cast(origin, 0, direction, out hitInfo, maxDistance, layerMask);
-    public static bool Raycast(Ray ray) => Cast(ray.origin, 0, ray.direction, out _, Mathf.Infinity, DefaultRaycastLayers);
-    public static bool Raycast(Ray ray, float maxDistance) => Cast(ray.origin, 0, ray.direction, out _, maxDistance, DefaultRaycastLayers);
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Cast(ray.origin, 0, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Cast(ray.origin, 0, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) => Cast(ray.origin, 0, ray.direction, out hitInfo, maxDistance, layerMask);
+    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Cast(origin, 0, direction, out hitInfo, maxDistance, layerMask);
+    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Cast(ray.origin, 0, ray.direction, out hitInfo, maxDistance, layerMask);
     public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
     { return Cast(origin, radius, direction, out hitInfo, maxDistance, layerMask); }
 
