@@ -43,9 +43,10 @@ public static class Engine
         foreach (var b in Behaviours())
             if (!b.started && b.awoken && b.enabled && !b.destroyed && b.go.activeInHierarchy) { b.started = true; Message(b, "Start"); }
         fixedAcc += dt;
-        while (fixedAcc >= 0.02 - 1e-9)
+        // The fixed step is the float 0.02 that frames add, so at timeScale 1 it runs every frame.
+        while (fixedAcc >= 0.02f - 1e-6)
         {
-            fixedAcc -= 0.02;
+            fixedAcc -= 0.02f;
             Time.deltaTime = 0.02f;
             inFixed = true;
             Pass("FixedUpdate");
