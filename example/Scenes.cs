@@ -257,7 +257,9 @@ namespace Example
                 if (n == 2) Obj("level2_step2", level.transform, start + new Vector3(-4, 0, 12), false);
                 if (n == 3) Obj("level3_safeZone", level.transform, start + new Vector3(-4, 0, 30), false);
                 Obj("pick" + n, level.transform, start + new Vector3(4, 0, 4));
-                var pickObj = Obj("pickObj" + n, level.transform, start + new Vector3(4, 0.5f, 6));
+                // pickObj1 and pickObj4 shrink their parent, so each sits in a crate of its own.
+                var crate = Obj("crate" + n, level.transform, start + new Vector3(4, 0.5f, 6));
+                var pickObj = Obj("pickObj" + n, crate.transform, Vector3.zero);
                 Add<MapMarker>(pickObj);
                 Box(pickObj, new Vector3(0.6f, 0.6f, 0.6f));
                 if (n == 5)
