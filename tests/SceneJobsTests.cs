@@ -85,7 +85,9 @@ namespace Game.Tests
             Assert.True(On("LoadingPanel"));
             Assert.Contains("Appodeal: hide 8", log);
             Engine.Run(0.5f);
-            Assert.True(F("FadePanel").GetComponent<Image>().color.a >= 1);
+            // The fade-in stops adding 0.075 a frame once alpha reaches 1.
+            float alpha = F("FadePanel").GetComponent<Image>().color.a;
+            Assert.InRange(alpha, 1f, 1.075f);
             Engine.Run(1.1f);
             Assert.False(On("FadePanel"));
             Engine.Run(3.3f);

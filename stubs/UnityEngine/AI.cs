@@ -7,15 +7,11 @@ public class NavMeshAgent : Behaviour
     public bool isStopped;
     Vector3 dest;
     bool hasPath;
-    public Vector3 velocity { get; set; }
-    public Vector3 destination { get { return hasPath ? dest : transform.position; } set { SetDestination(value); } }
-    public float remainingDistance => hasPath ? Vector3.Distance(transform.position, dest) : 0f;
     public bool SetDestination(Vector3 target) { dest = target; hasPath = true; return true; }
     public void Stop() { isStopped = true; }
     public void Resume() { isStopped = false; }
     internal void Tick(float dt)
     {
-        velocity = Vector3.zero;
         if (!hasPath || isStopped) return;
         var p = transform.position;
         var d = dest - p;
@@ -24,7 +20,6 @@ public class NavMeshAgent : Behaviour
         float step = System.Math.Min(speed * dt, dist - stoppingDistance);
         var dir = d / dist;
         transform.position = p + dir * step;
-        velocity = dt > 0 ? dir * speed : Vector3.zero;
         var flat = new Vector3(dir.x, 0, dir.z);
         if (flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);
     }

@@ -13,7 +13,6 @@ public static class Engine
     internal static List<GameObject> objects = new List<GameObject>();
     internal static double time, fixedAcc;
     internal static int frame;
-    internal static bool inFixed;
     public static string[] Scenes = new string[0];
     public static Action<string> SceneLoader;
     internal static int activeIndex = -1;
@@ -48,10 +47,8 @@ public static class Engine
         {
             fixedAcc -= 0.02f;
             Time.deltaTime = 0.02f;
-            inFixed = true;
             Pass("FixedUpdate");
             Physics.Simulate();
-            inFixed = false;
             Time.deltaTime = dt;
         }
         Pass("Update");
@@ -146,7 +143,6 @@ public static class Engine
         c.yieldFrame = frame;
         c.waitFor = y;
         if (y is WaitForSeconds w) c.waitUntil = time + w.seconds;
-        else if (y is IEnumerator e && !(y is WaitUntil)) c.waitFor = StartCoroutine(c.owner, e);
     }
 
     static void CoroutinePass()
@@ -161,7 +157,6 @@ public static class Engine
             {
                 ready = c.waitFor is WaitForSeconds ? time >= c.waitUntil - Eps
                     : c.waitFor is WaitUntil wu ? wu.predicate()
-                    : c.waitFor is Coroutine n ? n.done
                     : true;
             }
             catch (Exception e) { LogScriptException(e); c.done = true; continue; }
@@ -430,11 +425,9 @@ public static class Time
     public static float timeScale = 1f;
     public static float deltaTime { get; internal set; } = 0.02f;
     public static float time => (float)Engine.time;
-    public static float fixedDeltaTime { get { return 0.02f; } set { } }
-    public static float unscaledDeltaTime => 0.02f;
 }
 
-public enum LogType { Error, Assert, Warning, Log, Exception }
+public enum LogType { Error, Warning, Log, Exception }
 
 public static class Debug
 {
@@ -448,7 +441,6 @@ public static class Debug
     public static void LogError(object message) => Emit(message == null ? "Null" : message.ToString(), "", LogType.Error);
     public static void LogException(Exception exception) => Emit(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
     public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
-    public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
 }
 
 public static class Application
@@ -459,5 +451,4 @@ public static class Application
     public static void LoadLevel(int index) => Engine.RequestLoad(index);
     public static void LoadLevel(string name) => Engine.RequestLoad(name);
     public static int loadedLevel => Engine.activeIndex;
-    public static string loadedLevelName => Engine.ActiveScene;
 }

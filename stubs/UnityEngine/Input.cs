@@ -5,12 +5,10 @@ namespace UnityEngine;
 
 public enum KeyCode
 {
-    None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+    None = 0, Return = 13, Escape = 27, Space = 32,
     Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
     A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-    Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-    RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-    Mouse0 = 323, Mouse1, Mouse2
+    UpArrow = 273, DownArrow, RightArrow, LeftArrow, LeftControl = 306
 }
 
 public static class Input
@@ -37,14 +35,10 @@ public static class Input
     public static void SetMouseButton(int button, bool down) => Set(button, down);
 
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
-    public static float GetAxisRaw(string axisName) => GetAxis(axisName);
     public static bool GetButton(string buttonName) => Get("b:" + buttonName)?.held ?? false;
     public static bool GetButtonDown(string buttonName) => Get("b:" + buttonName)?.down ?? false;
     public static bool GetButtonUp(string buttonName) => Get("b:" + buttonName)?.up ?? false;
     public static bool GetKey(KeyCode key) => Get(key)?.held ?? false;
     public static bool GetKeyDown(KeyCode key) => Get(key)?.down ?? false;
-    public static bool GetKeyUp(KeyCode key) => Get(key)?.up ?? false;
-    public static bool GetMouseButton(int button) => Get(button)?.held ?? false;
     public static bool GetMouseButtonDown(int button) => Get(button)?.down ?? false;
-    public static bool GetMouseButtonUp(int button) => Get(button)?.up ?? false;
 }

@@ -29,33 +29,21 @@ public static class Screen
     public static int width = 1280, height = 720;
 }
 
-public class AudioClip : Object
-{
-    public AudioClip() { }
-    public AudioClip(string name) { this.name = name; }
-}
+public class AudioClip : Object { }
 
 public class AudioSource : Behaviour
 {
-    public AudioClip clip;
-    public bool loop;
-    public float volume = 1f;
     public bool isPlaying { get; private set; }
-    public AudioClip lastOneShot;
     public int oneShotCount;
     public void Play() { isPlaying = true; }
     public void Stop() { isPlaying = false; }
-    public void PlayOneShot(AudioClip clip) { lastOneShot = clip; oneShotCount++; }
-    public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
+    public void PlayOneShot(AudioClip clip) { oneShotCount++; }
 }
 
 public class ParticleSystem : Component
 {
     public bool isPlaying { get; private set; } = true;
-    public void Play() => Play(true);
-    public void Play(bool withChildren) { isPlaying = true; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.isPlaying = true; }
-    public void Stop() => Stop(true);
-    public void Stop(bool withChildren) { isPlaying = false; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.isPlaying = false; }
+    public void Stop(bool withChildren) { isPlaying = false; if (withChildren) foreach (var p in gameObject.GetComponentsInChildren<ParticleSystem>(true)) p.isPlaying = false; }
 }
 
 public static class Handheld
@@ -74,39 +62,31 @@ public static class Gizmos
     public static Color color = Color.white;
     public static Matrix4x4 matrix = Matrix4x4.identity;
     public static Vector3 lastRayFrom, lastRayDirection, lastCubeCenter, lastCubeSize;
-    public static Color lastRayColor, lastCubeColor;
-    public static int drawCount;
+    public static Color lastRayColor;
     internal static void Reset()
     {
         color = Color.white; matrix = Matrix4x4.identity;
         lastRayFrom = lastRayDirection = lastCubeCenter = lastCubeSize = Vector3.zero;
-        lastRayColor = lastCubeColor = new Color(); drawCount = 0;
+        lastRayColor = new Color();
     }
     public static void DrawRay(Vector3 from, Vector3 direction)
     {
-        lastRayFrom = matrix.MultiplyPoint(from); lastRayDirection = matrix.MultiplyVector(direction); lastRayColor = color; drawCount++;
+        lastRayFrom = matrix.MultiplyPoint(from); lastRayDirection = matrix.MultiplyVector(direction); lastRayColor = color;
     }
     public static void DrawCube(Vector3 center, Vector3 size)
     {
         lastCubeCenter = matrix.MultiplyPoint(center);
         var s = matrix.MultiplyVector(size);
         lastCubeSize = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
-        lastCubeColor = color; drawCount++;
     }
 }
 
 public static class PlayerPrefs
 {
-    static Dictionary<string, object> data = new Dictionary<string, object>();
-    public static int GetInt(string key) => GetInt(key, 0);
-    public static int GetInt(string key, int defaultValue) => data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+    static Dictionary<string, int> data = new Dictionary<string, int>();
+    public static int GetInt(string key) => data.TryGetValue(key, out var v) ? v : 0;
     public static void SetInt(string key, int value) { data[key] = value; }
-    public static float GetFloat(string key, float defaultValue = 0f) => data.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-    public static void SetFloat(string key, float value) { data[key] = value; }
-    public static string GetString(string key, string defaultValue = "") => data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-    public static void SetString(string key, string value) { data[key] = value; }
     public static bool HasKey(string key) => data.ContainsKey(key);
-    public static void DeleteKey(string key) => data.Remove(key);
     public static void DeleteAll() => data.Clear();
     public static void Save() { }
 }
@@ -118,15 +98,13 @@ public class Shader : Object
 
 public class Material : Object
 {
-    public Shader shader;
     public Color color = Color.white;
-    public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-    public Material(Material source) { shader = source.shader; color = source.color; name = source.name; }
+    public Material(Shader shader) { name = shader != null ? shader.name : ""; }
+    public Material(Material source) { color = source.color; name = source.name; }
 }
 
 public class Renderer : Component
 {
-    public bool enabled = true;
     Material[] shared = new Material[0], own;
     public Material[] sharedMaterials { get { return (Material[])(own ?? shared).Clone(); } set { shared = (Material[])(value ?? new Material[0]).Clone(); own = null; } }
     public Material sharedMaterial { get { var m = own ?? shared; return m.Length > 0 ? m[0] : null; } set { sharedMaterials = new[] { value }; } }
@@ -139,12 +117,7 @@ public class Renderer : Component
         }
         set { own = (Material[])(value ?? new Material[0]).Clone(); shared = own; }
     }
-    public Material material
-    {
-        get { var m = materials; return m.Length > 0 ? m[0] : null; }
-        set { materials = own != null && own.Length > 1 ? Replace0(own, value) : new[] { value }; }
-    }
-    static Material[] Replace0(Material[] a, Material v) { var c = (Material[])a.Clone(); c[0] = v; return c; }
+    public Material material { get { var m = materials; return m.Length > 0 ? m[0] : null; } }
     internal override void OnCloned(Component original) { var r = (Renderer)original; shared = (Material[])(r.own ?? r.shared).Clone(); own = null; }
 }
 
@@ -161,7 +134,6 @@ public struct AnimatorStateInfo
 {
     internal string state;
     public float normalizedTime { get; internal set; }
-    public float length { get; internal set; }
     public bool IsName(string name) => state != null && (name == state || name == "Base Layer." + state);
 }
 
@@ -169,25 +141,22 @@ public class Animator : Behaviour
 {
     class State { public float length; public string next; }
     Dictionary<string, State> states = new Dictionary<string, State>();
-    Dictionary<string, object> parameters = new Dictionary<string, object>();
+    Dictionary<string, bool> parameters = new Dictionary<string, bool>();
     public string currentState;
     public float normalizedTime;
     public float lookAtWeight;
     public Vector3 lookAtPosition;
-    public HashSet<string> triggers = new HashSet<string>();
 
     public void AddState(string name, float length = 1f, string next = null)
     {
         states[name] = new State { length = length > 0 ? length : 1f, next = next };
         if (currentState == null) currentState = name;
     }
-    public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
-    public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
-    public void Play(string stateName, int layer, float normalizedTime)
+    public void Play(string stateName)
     {
-        if (stateName == currentState && float.IsNegativeInfinity(normalizedTime)) return;
+        if (stateName == currentState) return;
         currentState = stateName;
-        this.normalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
+        normalizedTime = 0f;
     }
     internal void Advance(float dt)
     {
@@ -198,20 +167,16 @@ public class Animator : Behaviour
     }
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
     {
-        states.TryGetValue(currentState ?? "", out var s);
-        return new AnimatorStateInfo { state = currentState, normalizedTime = normalizedTime, length = s != null ? s.length : 1f };
+        return new AnimatorStateInfo { state = currentState, normalizedTime = normalizedTime };
     }
     public void SetBool(string name, bool value) { parameters[name] = value; }
-    public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-    public void SetFloat(string name, float value) { parameters[name] = value; }
-    public void SetTrigger(string name) => triggers.Add(name);
+    public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v;
     public void SetLookAtWeight(float weight) { lookAtWeight = weight; }
     public void SetLookAtPosition(Vector3 position) { lookAtPosition = position; }
     internal override void OnCloned(Component original)
     {
         var a = (Animator)original;
         states = new Dictionary<string, State>(a.states);
-        parameters = new Dictionary<string, object>(a.parameters);
-        triggers = new HashSet<string>(a.triggers);
+        parameters = new Dictionary<string, bool>(a.parameters);
     }
 }

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine;
 
 public class UnityException : Exception { public UnityException(string m) : base(m) { } }
-public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 public class Object
 {
@@ -28,12 +27,8 @@ public class Object
     public static bool operator !=(Object a, Object b) => !(a == b);
     internal Object RawClone() { var o = (Object)MemberwiseClone(); o.id = ++nextId; o.destroyed = false; return o; }
 
-    public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
-    public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position, rotation); }
     public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-    public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
     public static Object FindObjectOfType(Type type)
     {
         foreach (var go in Engine.SceneObjects(true))
@@ -74,13 +69,14 @@ public sealed class GameObject : Object
         if (value == activeSelfValue) return;
         Engine.ChangeActivity(this, () => activeSelfValue = value);
     }
-    public bool CompareTag(string t) => tag == t;
 
     public Component AddComponent(Type type)
     {
         foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-            foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                if (req != null && GetComponent(req) == null && !req.IsAbstract) AddComponent(req);
+        {
+            var req = rc.m_Type0;
+            if (req != null && GetComponent(req) == null && !req.IsAbstract) AddComponent(req);
+        }
         var c = (Component)Activator.CreateInstance(type, true);
         c.go = this;
         components.Add(c);
@@ -110,14 +106,11 @@ public sealed class GameObject : Object
         Walk(this);
         return l.ToArray();
     }
-    public void SendMessage(string methodName) => SendMessage(methodName, Engine.NoArg, SendMessageOptions.RequireReceiver);
-    public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-    public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, Engine.NoArg, options);
-    public void SendMessage(string methodName, object value, SendMessageOptions options)
+    public void SendMessage(string methodName) => SendMessage(methodName, Engine.NoArg);
+    public void SendMessage(string methodName, object value)
     {
         bool got = activeInHierarchy && !destroyed && Engine.Broadcast(this, methodName, value);
-        if (!got && options == SendMessageOptions.RequireReceiver)
-            Debug.LogWarning("SendMessage " + methodName + " has no receiver!");
+        if (!got) Debug.LogWarning("SendMessage " + methodName + " has no receiver!");
     }
 
     public static GameObject Find(string name)
@@ -158,17 +151,10 @@ public class Component : Object
     public Transform transform => go.transform;
     public override string name { get { return go.name; } set { go.name = value; } }
     public string tag { get { return go.tag; } set { go.tag = value; } }
-    public Component GetComponent(Type type) => go.GetComponent(type);
     public T GetComponent<T>() => go.GetComponent<T>();
-    public T[] GetComponents<T>() => go.GetComponents<T>();
     public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-    public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-    public bool CompareTag(string t) => go.tag == t;
     public void SendMessage(string methodName) => go.SendMessage(methodName);
     public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-    public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-    public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
     internal virtual void OnCloned(Component original) { }
 }
 
@@ -193,53 +179,33 @@ public class MonoBehaviour : Behaviour
 {
     public static void print(object message) => Debug.Log(message);
     public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.PendingInvoke { owner = this, method = methodName, due = Engine.time + time }); }
-    public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == (object)this);
     public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-    public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-    public Coroutine StartCoroutine(string methodName, object value)
-    {
-        var m = Engine.FindMethod(GetType(), methodName, value == null ? Engine.NoArg : value);
-        if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-        var c = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
-        if (c != null) c.methodName = methodName;
-        return c;
-    }
     public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (c.owner == (object)this && c.routine == routine) c.done = true; }
-    public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == (object)this) routine.done = true; }
-    public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == (object)this && c.methodName == methodName) c.done = true; }
     public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == (object)this) c.done = true; }
 }
 
-public class YieldInstruction { }
-public sealed class Coroutine : YieldInstruction
+public sealed class Coroutine
 {
     internal MonoBehaviour owner;
     internal IEnumerator routine;
-    internal string methodName;
     internal bool done;
     internal object waitFor;
     internal int yieldFrame;
     internal double waitUntil;
 }
-public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-public sealed class WaitUntil : IEnumerator
+public sealed class WaitForSeconds { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+public sealed class WaitUntil
 {
     internal Func<bool> predicate;
     public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-    public object Current => null;
-    public bool MoveNext() => !predicate();
-    public void Reset() { }
 }
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute
 {
-    public Type m_Type0, m_Type1, m_Type2;
+    public Type m_Type0;
     public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 }
-[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class PropertyAttribute : Attribute { }
-public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }

@@ -4,18 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-[Flags]
-public enum RigidbodyConstraints
-{
-    None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-    FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-}
-public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+public enum RigidbodyConstraints { None = 0 }
 
 public class Rigidbody : Component
 {
     public Vector3 velocity;
-    public bool isKinematic, useGravity = true;
+    public bool isKinematic;
     public float mass = 1f;
     public RigidbodyConstraints constraints;
 }
@@ -41,54 +35,36 @@ public abstract class Collider : Component
 
 public class BoxCollider : Collider
 {
-    public Vector3 center, size = Vector3.one;
+    public Vector3 size = Vector3.one;
     internal override Vector3 LocalSize => size;
-    internal override Vector3 LocalCenter => center;
-}
-
-public class SphereCollider : Collider
-{
-    public Vector3 center;
-    public float radius = 0.5f;
-    internal override Vector3 LocalSize => Vector3.one * (2 * radius);
-    internal override Vector3 LocalCenter => center;
+    internal override Vector3 LocalCenter => Vector3.zero;
 }
 
 public class CharacterController : Collider
 {
     public Vector3 center;
     public float radius = 0.5f, height = 2f;
-    public Vector3 velocity { get; private set; }
-    public bool isGrounded => true;
     internal override Vector3 LocalSize => new Vector3(2 * radius, height, 2 * radius);
     internal override Vector3 LocalCenter => center;
     public bool SimpleMove(Vector3 speed)
     {
         var d = new Vector3(speed.x, 0, speed.z);
-        velocity = d;
         transform.position += d * Time.deltaTime;
         return true;
     }
-    public CollisionFlags Move(Vector3 motion) { transform.position += motion; return CollisionFlags.None; }
 }
 
 public struct RaycastHit
 {
     internal Collider col;
     public Vector3 point { get; set; }
-    public Vector3 normal { get; set; }
-    public float distance { get; set; }
     public Collider collider => col;
     public Transform transform { get { if (col == null) return null; var r = col.attachedRigidbody; return r != null ? r.transform : col.transform; } }
-    public Rigidbody rigidbody => col != null ? col.attachedRigidbody : null;
 }
 
 public struct ContactPoint
 {
     public Vector3 point { get; internal set; }
-    public Vector3 normal { get; internal set; }
-    public Collider thisCollider { get; internal set; }
-    public Collider otherCollider { get; internal set; }
 }
 
 public class Collision
@@ -97,13 +73,12 @@ public class Collision
     public Rigidbody rigidbody => collider.attachedRigidbody;
     public GameObject gameObject { get { var r = rigidbody; return r != null ? r.gameObject : collider.gameObject; } }
     public Transform transform => gameObject.transform;
-    public Vector3 relativeVelocity { get; internal set; }
     public ContactPoint[] contacts { get; internal set; }
 }
 
 public static class Physics
 {
-    public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~4, AllLayers = -1;
+    public const int DefaultRaycastLayers = ~4;
     internal static Dictionary<(Collider, Collider), bool> contacts = new Dictionary<(Collider, Collider), bool>();
 
     static List<Collider> Colliders()
@@ -145,7 +120,7 @@ public static class Physics
             best = tmin;
             var n = Vector3.zero;
             if (axis >= 0) n[axis] = d[axis] > 0 ? -1f : 1f;
-            hit = new RaycastHit { col = c, distance = tmin, normal = n, point = origin + d * tmin - n * radius };
+            hit = new RaycastHit { col = c, point = origin + d * tmin - n * radius };
         }
         return hit.col != null;
     }
@@ -168,11 +143,7 @@ public static class Physics
         {
             var rb = go.GetComponent<Rigidbody>();
             if (rb == null || rb.isKinematic) continue;
-            var v = rb.velocity;
-            if ((rb.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
-            if ((rb.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
-            if ((rb.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
-            go.transform.position += v * 0.02f;
+            go.transform.position += rb.velocity * 0.02f;
         }
         var cols = Colliders();
         var bodies = cols.ConvertAll(Body);
@@ -220,13 +191,7 @@ public static class Physics
         object arg = other;
         if (!trigger)
         {
-            var rs = self.attachedRigidbody; var ro = other ? other.attachedRigidbody : null;
-            arg = new Collision
-            {
-                collider = other,
-                relativeVelocity = (ro != null ? ro.velocity : Vector3.zero) - (rs != null ? rs.velocity : Vector3.zero),
-                contacts = new[] { new ContactPoint { point = point, thisCollider = self, otherCollider = other, normal = (self.transform.position - point).normalized } }
-            };
+            arg = new Collision { collider = other, contacts = new[] { new ContactPoint { point = point } } };
         }
         string msg = (trigger ? "OnTrigger" : "OnCollision") + phase;
         Engine.Broadcast(self.gameObject, msg, arg);

@@ -4,12 +4,11 @@ namespace UnityEngine.SceneManagement;
 public struct Scene
 {
     public int buildIndex { get; internal set; }
-    public string name { get; internal set; }
 }
 
 public static class SceneManager
 {
     public static void LoadScene(int sceneBuildIndex) => Engine.RequestLoad(sceneBuildIndex);
     public static void LoadScene(string sceneName) => Engine.RequestLoad(sceneName);
-    public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.activeIndex, name = Engine.ActiveScene }; }
+    public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.activeIndex }; }
 }

@@ -1,12 +1,11 @@
 // Stand-in of the Unity engine: transforms.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
 public enum Space { World, Self }
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal Transform parentT;
     internal List<Transform> children = new List<Transform>();
@@ -16,14 +15,12 @@ public class Transform : Component, IEnumerable
 
     internal Transform() { }
     public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-    public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
     public int childCount => children.Count;
     public Transform GetChild(int index)
     {
         if (index < 0 || index >= children.Count) throw new UnityException("Transform child out of bounds");
         return children[index];
     }
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
     public Transform Find(string n)
     {
@@ -40,7 +37,6 @@ public class Transform : Component, IEnumerable
 
     internal void DetachRaw() { if (parentT != null) parentT.children.Remove(this); parentT = null; }
 
-    public void SetParent(Transform p) => SetParent(p, true);
     public void SetParent(Transform p, bool worldPositionStays)
     {
         if (p == parentT) return;
@@ -79,7 +75,7 @@ public class Transform : Component, IEnumerable
     public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
     public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
     public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-    public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+    public Vector3 forward => rotation * Vector3.forward;
     public Vector3 right => rotation * Vector3.right;
     public Vector3 up => rotation * Vector3.up;
 
@@ -118,7 +114,6 @@ public class Transform : Component, IEnumerable
         rotation = q * rotation;
     }
     public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-    public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
     public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
     public void LookAt(Vector3 worldPosition, Vector3 worldUp)
     {

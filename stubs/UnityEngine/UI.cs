@@ -19,7 +19,7 @@ public class Text : Graphic
 
 public class InputField : Behaviour
 {
-    public enum InputType { Standard, AutoCorrect, Password }
+    public enum InputType { Standard, Password }
     public string text = "";
     public InputType inputType;
 }
