@@ -23,7 +23,7 @@ public static class Engine
     internal class PendingInvoke { public MonoBehaviour owner; public string method; public double due; }
     internal static List<PendingInvoke> invokes = new List<PendingInvoke>();
     internal static List<Coroutine> coroutines = new List<Coroutine>();
-    static List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
+    static List<Object> destroys = new List<Object>();
     const double Eps = 1e-6;
 
     public static void Run(float seconds)
@@ -200,7 +200,7 @@ public static class Engine
         try
         {
             object r = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg == NoArg ? null : arg });
-            if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
+            if (r is IEnumerator e) StartCoroutine((MonoBehaviour)c, e);
         }
         catch (Exception e) { LogScriptException(e); }
         return true;
@@ -249,17 +249,16 @@ public static class Engine
     }
 
     // Destroy
-    internal static void Destroy(Object obj, float t)
+    internal static void Destroy(Object obj)
     {
-        if (!obj) return;
-        destroys.Add(new KeyValuePair<Object, double>(obj, time + t));
+        if (obj) destroys.Add(obj);
     }
 
     static void DestroyPass()
     {
-        var due = destroys.FindAll(d => d.Value <= time + Eps);
-        destroys.RemoveAll(d => d.Value <= time + Eps);
-        foreach (var d in due) DestroyNow(d.Key, true);
+        var due = destroys.ToArray();
+        destroys.Clear();
+        foreach (var d in due) DestroyNow(d, true);
     }
 
     static void DestroyNow(Object obj, bool messages)

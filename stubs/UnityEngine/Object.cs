@@ -28,7 +28,7 @@ public class Object
     internal Object RawClone() { var o = (Object)MemberwiseClone(); o.id = ++nextId; o.destroyed = false; return o; }
 
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position, rotation); }
-    public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
+    public static void Destroy(Object obj) => Engine.Destroy(obj);
     public static Object FindObjectOfType(Type type)
     {
         foreach (var go in Engine.SceneObjects(true))
