@@ -481,13 +481,15 @@ namespace Game.Tests
             var kb = Add<keyboardControl>("keys"); kb.awi = Obj("shared");
             Run(0.1f); Equal(kb.awi, keyboardControl.awi1);
             Input.SetAxis("Horizontal", 0.9f); Input.SetAxis("Vertical", 0.4f);
-            Run(1f); Near(V(0, 0, 1), four.position); // right, seen by this camera: +z
+            Run(1f); Near(V(0, 0, -1), four.position); // this camera's right, flattened: -z
             Equal(13.5f, origin.eulerAngles.y, 3);
             Equal(9, pl.transform.position.x, 3);
             Input.SetButton("Jump", true);
             int jumps = 0;
             for (int i = 0; i < 100; i++) { bool was = pl.m_Grounded; Step(); if (was && !pl.m_Grounded) jumps++; }
             True(jumps == 1 && pl.transform.position.y == 0);
+            Input.SetAxis("Horizontal", 0); Input.SetAxis("Vertical", 1);
+            var at = four.position; Run(1f); Near(at + V(1, 0, 0), four.position); // forward, flattened: +x
         }
 
         [Fact]

@@ -41,7 +41,7 @@ namespace CustomJoystick
                 }
             }
 
-            var dir = _mainCameraTransform.InverseTransformDirection(closest);
+            var dir = _mainCameraTransform.TransformDirection(closest);
             dir.y = 0; // We don't want this to move us in the air.
             // Flattened and normalized, so movement is one unit per second in any chosen
             // direction.
