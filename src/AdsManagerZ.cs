@@ -2,8 +2,8 @@ using UnityEngine;
 using AppodealAds.Unity.Common;
 
 /// <summary>
-/// Every ad goes through the one client the factory creates; an interstitial shows only when
-/// loaded.
+/// Every ad goes through the one client the factory creates; interstitials and rewarded videos
+/// show only when loaded.
 /// </summary>
 public class AdsManagerZ : MonoBehaviour
 {
@@ -39,17 +39,19 @@ public class AdsManagerZ : MonoBehaviour
 
     public static void showInterstitialGpEnd()
     {
-        if (Client().isLoaded(INTERSTITIAL))
-        {
-            Client().show(INTERSTITIAL);
-        }
+        ShowIfLoaded(INTERSTITIAL);
     }
 
     public static void showAdSelectionId()
     {
-        if (Client().isLoaded(INTERSTITIAL))
+        ShowIfLoaded(INTERSTITIAL);
+    }
+
+    public static void ShowIfLoaded(int adType)
+    {
+        if (Client().isLoaded(adType))
         {
-            Client().show(INTERSTITIAL);
+            Client().show(adType);
         }
     }
 }

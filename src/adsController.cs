@@ -13,10 +13,7 @@ public class adsController : MonoBehaviour, IRewardedVideoAdListener
 
     public void showRewardedVideo()
     {
-        if (AdsManagerZ.Client().isLoaded(AdsManagerZ.REWARDED_VIDEO))
-        {
-            AdsManagerZ.Client().show(AdsManagerZ.REWARDED_VIDEO);
-        }
+        AdsManagerZ.ShowIfLoaded(AdsManagerZ.REWARDED_VIDEO);
     }
 
     /// <summary>

@@ -360,7 +360,7 @@ public static class Engine
     {
         if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
         GameObject src = original is GameObject g ? g : original is Component comp ? comp.go : null;
-        if (src == null) { var o = original.RawClone(); return o; }
+        if (src == null) return original.RawClone();
         var map = new Dictionary<Object, Object>();
         var pairs = new List<KeyValuePair<Component, Component>>();
         GameObject CloneGo(GameObject s, Transform parent)
