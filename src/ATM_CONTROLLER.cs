@@ -95,7 +95,7 @@ public class ATM_CONTROLLER : MonoBehaviour
         panels[0].SetActive(true);
     }
 
-    void FixedUpdate()
+    void Update()
     {
 
         if (Input.GetMouseButtonDown(0)) {

@@ -98,11 +98,12 @@ public class GamePlayController : MonoBehaviour
         lvlNo = PlayerPrefs.GetInt("LevelNo");
         unLockedLvl = PlayerPrefs.GetInt("LevelOpen");
 
-        // A missing LevelNo reads as 0; it is saved as 1 and the scene reloads so this start runs
-        // again with a valid index.
+        // A missing LevelNo reads as 0; it is saved and taken as 1, and the scene reloads so this
+        // start runs again from the saved level.
         if (lvlNo <= 0)
         {
             PlayerPrefs.SetInt("LevelNo", 1);
+            lvlNo = 1;
             Application.LoadLevel(Application.loadedLevel);
         }
 
@@ -139,9 +140,9 @@ public class GamePlayController : MonoBehaviour
     public jigsaw CURRENT_GAME;
     void JIGSAW_INIT(int totalNUM)
     {
-        // Random.Range with int bounds excludes the upper bound, so the last box never gets the
-        // map; with totalNUM 4, r is 0, 1 or 2.
-        int r = Random.Range(0, totalNUM - 1);
+        // Random.Range with int bounds excludes the upper bound, so any of the totalNUM boxes can
+        // get the map.
+        int r = Random.Range(0, totalNUM);
         for (int i = 0; i < totalNUM; i++)
         {
             CURRENT_GAME.boxes[i].gameObject.SetActive(true);

@@ -127,11 +127,13 @@ public class Garage_setting : MonoBehaviour {
  
 
     /// <summary>
-    /// Runs on every load of this scene. Only car 0 starts unlocked, and cars 1 and 2 stay locked
-    /// until a video reward.
+    /// The first load of this scene in a run locks cars 1 and 2 until a video reward; later loads
+    /// keep the unlocks.
     /// </summary>
     void Awake()
     {
+        if (playerPrefz.once)
+            return;
         playerPrefz.once = true;
         playerPrefz.unlockCars[0] = true;
         playerPrefz.unlockCars[1] = false;

@@ -143,7 +143,7 @@ public class custom_options_prefs : MonoBehaviour {
 
 		if (selection_scene == false) {
 
-			if (optional) {
+			if (optional && select_type == type.wheel) {
 
 					playerPrefz.setRIM (optional_int);
 

@@ -62,9 +62,9 @@ public class detect_collision_car : MonoBehaviour {
 
 		if (toLerp) {
 
-			// Eases 8% per frame toward zero rotation. It stops once the Euler angles are within 1
+			// Eases 8% per frame toward zero rotation. It stops once the rotation is within 1
 			// degree of zero.
-			if (Vector3.Distance (transform.localEulerAngles ,Vector3.zero) > 1f) {
+			if (Quaternion.Angle (transform.localRotation, Quaternion.identity) > 1f) {
 
 				transform.localRotation = Quaternion.Lerp (transform.localRotation,
 

@@ -65,12 +65,12 @@ public class detect_enemy : MonoBehaviour {
 
 	{
 
-		if (toLerp == true) {
+		if (toLerp == true && current_target) {
 
  
 
 			// Tracking stops once the target's parent reports it dead.
-			if (current_target.transform.parent.GetComponent<health_script> ()) {
+			if (current_target.transform.parent && current_target.transform.parent.GetComponent<health_script> ()) {
 
 				if (current_target.transform.parent.GetComponent<health_script> ().isDead == true) {
 
@@ -101,7 +101,9 @@ public class detect_enemy : MonoBehaviour {
 
  
 
-		if (Input.GetKeyDown (KeyCode.I) ||CnInputManager.GetButtonDown("b1") ) {
+		if (hitPressed) {
+
+			hitPressed = false;
 
 			// canHit blocks another swing until hit2 resets it one second later.
 			if (canHit == true) {
@@ -124,13 +126,27 @@ public class detect_enemy : MonoBehaviour {
 
  
 
+	// A press is kept until the next physics step, which may not come every frame.
+	bool hitPressed;
+
+	void Update()
+
+	{
+
+		if (Input.GetKeyDown (KeyCode.I) ||CnInputManager.GetButtonDown("b1") )
+
+			hitPressed = true;
+
+	}
+
+ 
+
 	public void OnTriggerEnter(Collider c)
 
 	{
 
-		// Every entering collider must have a parent holding health_script. Only living targets
-		// are taken.
-		if (c.transform.parent.GetComponent<health_script>().isDead == false) {
+		// Only living targets, whose parent holds health_script, are taken.
+		if (c.transform.parent && c.transform.parent.GetComponent<health_script>() && c.transform.parent.GetComponent<health_script>().isDead == false) {
 
 			current_target = c.transform;
 		}

@@ -59,7 +59,8 @@ public class enemy_controller : MonoBehaviour {
 	}
 	public void BC_ON()
 	{
-		BC.GetComponent<BoxCollider> ().enabled = true;
+		if(!isDead)
+			BC.GetComponent<BoxCollider> ().enabled = true;
 
 	}
 

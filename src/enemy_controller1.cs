@@ -55,7 +55,8 @@ public class enemy_controller1 : MonoBehaviour {
 	}
 	public void BC_ON()
 	{
-		BC.GetComponent<BoxCollider> ().enabled = true;
+		if(!isDead)
+			BC.GetComponent<BoxCollider> ().enabled = true;
 			
 	}
 

@@ -61,7 +61,8 @@ public GameObject dead_parts;
 		isDead = true;
 		current_health = 0;
 
-		ho.Stop();
+		if(ho)
+			ho.Stop();
 
 		dead_parts.SetActive(true);
 

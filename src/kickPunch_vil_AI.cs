@@ -76,6 +76,8 @@ public class kickPunch_vil_AI : MonoBehaviour
 
     void attackFunc()
     {
+        // A chain still pending from the last approach ends before the new one starts.
+        CancelInvoke("moreAttack");
         moreAttack();
     }
     void moreAttack()

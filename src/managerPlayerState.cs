@@ -73,6 +73,7 @@ public class managerPlayerState : MonoBehaviour {
 		if(current==0)
 		{
 			//Sit In Car
+			CancelInvoke ("afterUtar");
 			doorCamera.SetActive(true);
 			current =1;
 			human.transform.position = carRefPos.position;
@@ -88,6 +89,7 @@ public class managerPlayerState : MonoBehaviour {
 		else
 		{
 			//UNSIT from the CAR
+			CancelInvoke ("afterSit");
 			utar();
 
 			doorCamera.SetActive(true);
@@ -114,8 +116,7 @@ public class managerPlayerState : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs 2 seconds after entering; timeToRecover should not be shorter or a toggle back can fire
-	/// before this and re-enable the car after leaving it.
+	/// Runs 2 seconds after entering, unless leaving cancels it first.
 	/// </summary>
 	void afterSit(){
 		doorCamera.SetActive(false);

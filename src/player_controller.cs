@@ -303,8 +303,9 @@ public class player_controller : MonoBehaviour
                     CurrentTarget = hit.point;
                     PRESENT_ = true;
                     PRESENT_TARGET = CurrentTarget;
-                    // ADDH reads the shared hit field 0.4 s later, so a later raycast in that
-                    // window changes which collider gets added.
+                    // Each hit's collider waits in order for its ADDH 0.4 s later, so later
+                    // raycasts in that window do not change it.
+                    hitQueue.Enqueue(hit.collider);
                     Invoke("ADDH", 0.4f);
                 }
                 else
@@ -316,9 +317,10 @@ public class player_controller : MonoBehaviour
             }
         }
     }
+    Queue<Collider> hitQueue = new Queue<Collider>();
     void ADDH()
     {
-        LIST_C.ADD(hit.collider.gameObject);
+        LIST_C.ADD(hitQueue.Dequeue().gameObject);
     }
     void FIRE_T()
     {

@@ -79,10 +79,10 @@ public class swim_controller_AI : MonoBehaviour
 		BREATH_meter_current = BREATH_meter_full;
 		clr.init();
 		if(clr.getColorBasic())
-			gameObject.transform.GetChild(1).GetComponent<MeshRenderer>().materials[0] = clr.getColorBasic();
+			gameObject.transform.GetChild(1).GetComponent<MeshRenderer>().material = clr.getColorBasic();
 		
 		if(clr.getColorJet())
-		gameObject.transform.GetChild(1).GetChild(0).GetComponent<MeshRenderer>().materials[0] = clr.getColorJet();
+		gameObject.transform.GetChild(1).GetChild(0).GetComponent<MeshRenderer>().material = clr.getColorJet();
 		
 		// Reading renderer.materials gives per-renderer instances, so the colour applies to this
 		// swimmer only.

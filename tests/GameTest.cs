@@ -14,6 +14,7 @@ namespace Game.Tests
         {
             Engine.Clear();
             PlayerPrefs.DeleteAll();
+            playerPrefz.once = false;
             Random.InitState(1);
         }
 

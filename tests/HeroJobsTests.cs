@@ -82,6 +82,9 @@ namespace Game.Tests
             Press("b1");
             Press("b4");
             Engine.Run(0.3f);
+            target.gameObject.layer = 2; // a miss before the hit shrinks
+            Press("b4");
+            target.gameObject.layer = 0;
             Assert.Equal("Untagged", target.tag);
             Engine.Run(0.2f);
             Assert.Equal("effected", target.tag);
@@ -394,6 +397,13 @@ namespace Game.Tests
             Assert.Equal(pm.transform, mps.mcc.playerTransform);
             Assert.Equal(1, GamePlayUIController.playerMode);
             Assert.True(ui.controls[0].activeSelf);
+            // Leaving 1.2 s after entering: the entry's 2 s hand-over does not come.
+            Press("b4");
+            Engine.Run(1.2f);
+            Press("b4");
+            Engine.Run(1f);
+            Assert.True(pm.gameObject.activeSelf);
+            Assert.False(car.GetComponent<RCC_CarControllerV3>().canControl);
         }
 
         [Fact]

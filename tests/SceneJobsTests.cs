@@ -139,6 +139,8 @@ namespace Game.Tests
             Assert.False(playerPrefz.unlockCars[2]);
             Assert.True(On("next_button"));
             Assert.False(On("video_button"));
+            Garage(); // back in the garage, the car stays unlocked
+            Assert.True(playerPrefz.unlockCars[1]);
         }
 
         [Fact]
@@ -278,6 +280,7 @@ namespace Game.Tests
             Assert.Equal(0.713f, F("stackCash").transform.localPosition.z, 3);
 
             Input.mousePosition = new Vector3(640, 360, 0);
+            Time.timeScale = 0.5f; // this frame has no physics step
             Input.SetMouseButton(0, true);
             Engine.Step();
             Input.SetMouseButton(0, false);

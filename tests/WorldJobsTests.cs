@@ -102,7 +102,7 @@ namespace Game.Tests
             ec.BC_OFF();
             Run(0.9f); False(bc.enabled);
             Run(0.2f); True(bc.enabled);
-            ec.DEAD(); ec.DEAD();
+            ec.BC_OFF(); ec.DEAD(); ec.DEAD(); Run(1.1f);
             True(!bc.enabled && an.currentState == "death" && !room.machine.activeSelf);
             room.checkEnemy(); // the room's other enemy
             True(room.machine.activeSelf);
@@ -177,12 +177,16 @@ namespace Game.Tests
         }
 
         // An enemy car under its path mover.
-        static health_script Car()
+        static health_script Car(bool path = true)
         {
-            var ho = At("carPath", 0, 100).AddComponent<hoMove>();
-            (ho.pathContainer = ho.gameObject.AddComponent<PathManager>()).waypoints = new[] { ho.transform };
-            ho.StartMove();
-            var car = Box(At("car", 0, 100, ho.transform));
+            var p = At("carPath", 0, 100);
+            if (path)
+            {
+                var ho = p.AddComponent<hoMove>();
+                (ho.pathContainer = p.AddComponent<PathManager>()).waypoints = new[] { p.transform };
+                ho.StartMove();
+            }
+            var car = Box(At("car", 0, 100, p.transform));
             car.AddComponent<Rigidbody>();
             var h = car.AddComponent<health_script>();
             h.total_health = 3; h.decrease_rate = h.index_mat = 1;
@@ -237,19 +241,21 @@ namespace Game.Tests
             d.rotObj = Obj("rotObj").transform; d.base1 = Obj("base", d.transform).transform;
             d.hammer = Box(At("hammer", 0, -500), true, "hammer");
             var swing = d.hammer.AddComponent<Animation>();
-            var car = Car();
+            var car = Car(false); // its parent has no hoMove
+            var stray = Box(At("stray", 1, 1)); // no parent, and no target yet
+            stray.AddComponent<Rigidbody>();
+            Run(0.1f); Input.SetKey(KeyCode.I, true); Run(0.04f);
+            True(swing.isPlaying);
+            swing.Stop(); stray.SetActive(false);
             var target = Box(At("target", 5, 5, car.transform));
             Run(0.1f); Equal(target.transform, d.current_target);
             Equal(45, d.base1.localEulerAngles.y, 1);
             target.transform.position = V(50, 0, 0);
             Run(0.1f); Equal(0, d.base1.localEulerAngles.y, 1);
-            Input.SetKey(KeyCode.I, true); Step();
-            True(swing.isPlaying);
-            swing.Stop();
-            Run(0.5f); Input.SetButton("b1", true); Step();
+            Run(0.5f); Input.SetButton("b1", true); Run(0.04f);
             False(swing.isPlaying); // once per second
             Input.SetButton("b1", false);
-            Run(0.5f); Input.SetButton("b1", true); Step();
+            Run(0.5f); Input.SetButton("b1", true); Run(0.04f);
             True(swing.isPlaying);
             Touch(d.hammer, target);
             True(car.isDead && car.dead_parts.activeSelf && GamePlayController.ENEMIES_DEAD == 1);
@@ -334,10 +340,12 @@ namespace Game.Tests
             Run(0.14f); True(!cars[0].paused && car.position.z > z);
 
             var hit = Box(At("hit", 50, 0));
-            hit.AddComponent<Rigidbody>(); hit.transform.rotation = Quaternion.Euler(0, 30, 0);
+            hit.AddComponent<Rigidbody>(); hit.transform.rotation = Quaternion.Euler(-5, 30, 0);
             hit.AddComponent<detect_collision_car>();
             Touch(Box(At("Player", 70, 0), false, "Player"), hit);
-            Run(2.4f); True(Vector3.Distance(hit.transform.localEulerAngles, Vector3.zero) <= 1);
+            Run(2.4f); True(Quaternion.Angle(hit.transform.rotation, Quaternion.identity) <= 1);
+            hit.transform.rotation = Quaternion.Euler(0, 90, 0); // straightening has stopped
+            Step(); Equal(90, hit.transform.eulerAngles.y, 3);
         }
 
         [Fact]
@@ -420,8 +428,10 @@ namespace Game.Tests
             playerPrefz.setCurrentLevel(1);
             var pts = Points(0, 40, 40, 40, 40, 0);
             var ai = Swimmer(null);
+            ai.clr.basic = paint;
             Run(1.1f); Equal(Vector3.zero, ai.transform.position);
             var r = ai.transform.GetChild(1);
+            Same(ai.clr.basicNew, r.GetComponent<MeshRenderer>().material);
             Color c1 = r.GetComponent<MeshRenderer>().material.color, c2 = r.GetChild(0).GetComponent<MeshRenderer>().material.color;
             True(c1 != Color.white && c2 != Color.white && c1 != c2);
             InRange(ai.BREATH_BAR, 0.95f, 0.985f); // 2 to 4 ticks of 0.01

@@ -117,7 +117,11 @@ public class Renderer : Component
         }
         set { own = (Material[])(value ?? new Material[0]).Clone(); shared = own; }
     }
-    public Material material { get { var m = materials; return m.Length > 0 ? m[0] : null; } }
+    public Material material
+    {
+        get { var m = materials; return m.Length > 0 ? m[0] : null; }
+        set { var m = materials; if (m.Length == 0) m = new Material[1]; m[0] = value; materials = m; }
+    }
     internal override void OnCloned(Component original) { var r = (Renderer)original; shared = (Material[])(r.own ?? r.shared).Clone(); own = null; }
 }
 
