@@ -76,8 +76,9 @@ public class player_controller : MonoBehaviour
         // the same step.
         Attack_Func();
         Control_Movement();
-        if (CnInputManager.GetButtonDown("b4") || Input.GetKey(KeyCode.LeftControl))
+        if (shootPressed || Input.GetKey(KeyCode.LeftControl))
         {
+            shootPressed = false;
             SHRINK_RAY();
         }
         if (PRESENT_)
@@ -89,8 +90,12 @@ public class player_controller : MonoBehaviour
         TRAIL.transform.Translate(Vector3.forward * Time.deltaTime * 30f);
     }
 
+    // A b4 press is kept until the next physics step, which may not come every frame.
+    bool shootPressed;
     void Update()
     {
+        if (CnInputManager.GetButtonDown("b4"))
+            shootPressed = true;
         // The body faces the camera yaw every frame unless an action locks it.
         if (!ATTACKB)
             gameObject.transform.rotation = Quaternion.Euler(0, ThirdPersonOrbitCamBasic.Y_ROTZ, 0);

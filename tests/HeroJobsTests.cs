@@ -84,6 +84,7 @@ namespace Game.Tests
             Engine.Run(0.3f);
             target.gameObject.layer = 2; // a miss before the hit shrinks
             Press("b4");
+            Engine.Step();
             target.gameObject.layer = 0;
             Assert.Equal("Untagged", target.tag);
             Engine.Run(0.2f);
