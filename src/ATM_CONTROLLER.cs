@@ -318,7 +318,6 @@ public class ATM_CONTROLLER : MonoBehaviour
         Ray ray = camera_screen_keypad.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
 
         RaycastHit hitInfo;
-        hitInfo = new RaycastHit();
 
 
         if (Physics.Raycast(ray, out hitInfo, Mathf.Infinity,11))

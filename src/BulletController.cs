@@ -65,7 +65,7 @@ public class BulletController : MonoBehaviour
         {
             isFire = true;
             mainCamAudio.PlayOneShot(GSound);
-            GameObject bullet = (GameObject)Instantiate(bulletPrefab, bulletSpawn1.position, bulletSpawn1.rotation);
+            GameObject bullet = Instantiate(bulletPrefab, bulletSpawn1.position, bulletSpawn1.rotation);
             // The velocity follows the spawner's rotation, since the bullet copies it.
             bullet.GetComponent<Rigidbody>().velocity = bullet.transform.forward * speed;
         }
@@ -84,7 +84,7 @@ public class BulletController : MonoBehaviour
             isFire = true;
             mainCamAudio.PlayOneShot(GSound);
             PlayerRobot.GetComponent<Animator>().Play("shoot");
-            GameObject bullet = (GameObject)Instantiate(bulletPrefab, RobobulletSpawn.position, RobobulletSpawn.rotation);
+            GameObject bullet = Instantiate(bulletPrefab, RobobulletSpawn.position, RobobulletSpawn.rotation);
             bullet.GetComponent<Rigidbody>().velocity = bullet.transform.forward * speed;
             RoboFireBtn.SetActive(false);
             // Public static flag that stays true for the 0.1 s window.
@@ -114,7 +114,7 @@ public class BulletController : MonoBehaviour
             print("robin");
             isFire = true;
             mainCamAudio.PlayOneShot(GSound);
-            GameObject bullet = (GameObject)Instantiate(bulletPrefab, bulletSpawnFLY.position, bulletSpawnFLY.rotation);
+            GameObject bullet = Instantiate(bulletPrefab, bulletSpawnFLY.position, bulletSpawnFLY.rotation);
             bullet.GetComponent<Rigidbody>().velocity = bullet.transform.forward * speed;
         }
     }

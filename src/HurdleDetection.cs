@@ -32,7 +32,7 @@ public class HurdleDetection : MonoBehaviour {
         Debug.DrawRay(transform.position + transform.right, right, Color.red);
         // Health is static, so it carries across scenes; the bar shows it as a fraction of 100,
         // e.g. 76 shows as 0.76.
-        healthBar.fillAmount = (float)health / (float)maxHealth;
+        healthBar.fillAmount = (float)health / maxHealth;
     }
 
     bool once = false;

@@ -199,10 +199,8 @@ public class custom_options_prefs : MonoBehaviour {
 
  
 
-				int temp = playerPrefz.getPaintJob ();
-
 				// p_color needs an entry for every stored paint index.
-				newMat.color = p_color[temp];
+				newMat.color = p_color[playerPrefz.getPaintJob ()];
 
 				m[pr_index] = newMat;
 
@@ -248,15 +246,11 @@ public class custom_options_prefs : MonoBehaviour {
 
  
 
-			int setNo = val;
-
- 
-
 			for (int i = 0; i < gameObject.transform.childCount; i++) {
 
  
 
-				if (i == setNo) {
+				if (i == val) {
 
  
 
@@ -290,17 +284,13 @@ public class custom_options_prefs : MonoBehaviour {
 
  
 
-			int temp1 = val;
-
- 
-
 			Material[] m = rend.materials;
 
 			Material newMat = new Material (m [pr_index]);
 
  
 
-			newMat.color = p_color [temp1];
+			newMat.color = p_color [val];
 
  
 
