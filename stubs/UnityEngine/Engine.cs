@@ -43,7 +43,7 @@ public static class Engine
             if (!b.started && b.awoken && b.enabled && !b.destroyed && b.go.activeInHierarchy) { b.started = true; Message(b, "Start"); }
         fixedAcc += dt;
         // The fixed step is the float 0.02 that frames add, so at timeScale 1 it runs every frame.
-        while (fixedAcc >= 0.02f - 1e-6)
+        while (fixedAcc >= 0.02f - Eps)
         {
             fixedAcc -= 0.02f;
             Time.deltaTime = 0.02f;
@@ -338,9 +338,7 @@ public static class Engine
     {
         object req = loadRequest;
         loadRequest = null;
-        int index = -1;
-        if (req is int i) index = i;
-        else index = Array.IndexOf(Scenes, (string)req);
+        int index = req is int i ? i : Array.IndexOf(Scenes, (string)req);
         if (index < 0 || index >= Scenes.Length)
         {
             Debug.LogError("Scene '" + req + "' couldn't be loaded because it has not been added to the build settings.");
