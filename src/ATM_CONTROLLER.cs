@@ -99,7 +99,7 @@ public class ATM_CONTROLLER : MonoBehaviour
     {
 
         if (Input.GetMouseButtonDown(0)) {
-            detectEnemies();
+            detectCashClick();
         }
     }
 
@@ -218,13 +218,13 @@ public class ATM_CONTROLLER : MonoBehaviour
         }
     }
 
-    IEnumerator useKey1(int val, InputField if1)
+    IEnumerator useKey1(int val, InputField field)
     {
         canvas_.f_value = val;
         // The field is cleared before it becomes the current input, so old digits never carry
         // over.
-        if1.text = string.Empty;
-        canvas_.current_input_field = if1;
+        field.text = string.Empty;
+        canvas_.current_input_field = field;
         yield return new WaitForSeconds(2);
         camera_screen_keypad.SetActive(true);
         sb_useKeypad = true;
@@ -252,14 +252,14 @@ public class ATM_CONTROLLER : MonoBehaviour
 
     }
 
-    void TASKCOMP(string a) {
+    void TASKCOMP(string task) {
 
         //withdraw
-        if (a == "W") { GPC.BPwithdraw = GPC.BPwithdraw + 1; }
+        if (task == "W") { GPC.BPwithdraw = GPC.BPwithdraw + 1; }
         // Any other letter changes no counter but still calls comp_it.
-        if (a == "D") { GPC.BPdeposit = GPC.BPdeposit + 1; }
-        if (a == "T") { GPC.BPtransfer = GPC.BPtransfer + 1; }
-        if (a == "M") { GPC.BPmeeting = GPC.BPmeeting + 1; }
+        if (task == "D") { GPC.BPdeposit = GPC.BPdeposit + 1; }
+        if (task == "T") { GPC.BPtransfer = GPC.BPtransfer + 1; }
+        if (task == "M") { GPC.BPmeeting = GPC.BPmeeting + 1; }
 
         comp_it();
 
@@ -312,7 +312,7 @@ public class ATM_CONTROLLER : MonoBehaviour
 
 
 
-    void detectEnemies()
+    void detectCashClick()
     {
         // The ray is cast from the keypad camera, so clicks count only in that view.
         Ray ray = camera_screen_keypad.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);

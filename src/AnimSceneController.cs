@@ -149,8 +149,8 @@ public class AnimSceneController : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops any running typing and starts over; l is not reset, so a second call continues from
-    /// the old position.
+    /// Stops any running typing and starts over; letterIndex is not reset, so a second call
+    /// continues from the old position.
     /// </summary>
     public void StartMissionMessage(float showtime, string str)
     {
@@ -174,15 +174,15 @@ public class AnimSceneController : MonoBehaviour
         }
     }
 
-    int l;
+    int letterIndex;
     public void missionOne(string st)
     {
-        if (l < st.Length)
+        if (letterIndex < st.Length)
         {
             // Reads mission1 and checks against the length of st, so the two must hold the same
             // string.
-            missionText.text = missionText.text + mission1[l];
-            l++;
+            missionText.text = missionText.text + mission1[letterIndex];
+            letterIndex++;
         }
         else
         {

@@ -398,15 +398,15 @@ public class GamePlayController : MonoBehaviour
         else
         {
             gpuiScript.HideControls();
-            tempPanel = allPanels.transform.Find("Evade").gameObject;
+            evadePanel = allPanels.transform.Find("Evade").gameObject;
             if (playerPrefz.getCurrentLevel() == 3)
             {
-                tempPanel.transform.GetChild(0).GetComponent<Text>().text = "Reach to the safe destination shown in map!";
+                evadePanel.transform.GetChild(0).GetComponent<Text>().text = "Reach to the safe destination shown in map!";
 
                 GameObject.Find("level3").transform.GetChild(0).gameObject.SetActive(true);
             }
 
-            iTween.ScaleTo(tempPanel, iTween.Hash("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.easeOutBounce, "isLocal", true));
+            iTween.ScaleTo(evadePanel, iTween.Hash("x", 1, "y", 1, "time", 0.2f, "easetype", iTween.EaseType.easeOutBounce, "isLocal", true));
 
             // The game slows to a tenth of normal speed while the panel pops in; WaitForSeconds
             // counts scaled time, so the 0.3 s wait takes about 3 s of real time.
@@ -416,7 +416,7 @@ public class GamePlayController : MonoBehaviour
         }
     }
 
-    GameObject tempPanel;
+    GameObject evadePanel;
     IEnumerator nextEvadeC()
     {
         yield return new WaitForSeconds(0.3f);
@@ -424,7 +424,7 @@ public class GamePlayController : MonoBehaviour
         Time.timeScale = 1;
         statics_.objective_complete = true;
         gpuiScript.ShowControls();
-        iTween.ScaleTo(tempPanel, iTween.Hash("x", 0, "y", 0, "time", 0.5f, "easetype", iTween.EaseType.easeInBounce, "isLocal", true));
+        iTween.ScaleTo(evadePanel, iTween.Hash("x", 0, "y", 0, "time", 0.5f, "easetype", iTween.EaseType.easeInBounce, "isLocal", true));
     }
 
     public void GOT_POINT()

@@ -155,14 +155,14 @@ public class canvas_atm : MonoBehaviour {
 		wtxt.text = "wrong pin!";
 
 		// PINs are indexed by current level minus one, so level 1 reads entry 0.
-		int len2 = playerPrefz.getCurrentLevel() - 1;
+		int levelIndex = playerPrefz.getCurrentLevel() - 1;
 
  
 
  
 
 		// A result of 0 means the typed text equals the level's PIN exactly.
-		if (string.Compare (f_pincode.text, cont.PINCODES_O [len2]) == 0) {
+		if (string.Compare (f_pincode.text, cont.PINCODES_O [levelIndex]) == 0) {
 
 				cont.afterPin ();
 
@@ -207,7 +207,7 @@ public class canvas_atm : MonoBehaviour {
 
 	{
 
-		int len2 = playerPrefz.getCurrentLevel() - 1;
+		int levelIndex = playerPrefz.getCurrentLevel() - 1;
 
  
 
@@ -236,7 +236,7 @@ public class canvas_atm : MonoBehaviour {
 
  
 
-		} else if (val > cont.BankMoney_O [len2]) {
+		} else if (val > cont.BankMoney_O [levelIndex]) {
 
  
 

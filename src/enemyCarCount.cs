@@ -17,13 +17,13 @@ public class enemyCarCount : MonoBehaviour {
 
 		
 
-		int total = playerPrefz.getCurrentLevel ();
+		int level = playerPrefz.getCurrentLevel ();
 
  
 
 		// Two cars per level, so level 3 activates children 0 to 5. There must be at least that
 		// many children.
-		int totalCars = total * 2;
+		int totalCars = level * 2;
 
  
 

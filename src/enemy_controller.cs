@@ -187,7 +187,7 @@ void Start () {
     }
 
 
-	bool runBOOL123=true;
+	bool canPlayRun=true;
     void runF()
     {
 		attack_bool = false;
@@ -195,9 +195,9 @@ void Start () {
 		anim.SetBool ("attack", false);
 		// anim.Play is retried at most once per second so the run clip is not restarted every
 		// physics step.
-		if(runBOOL123)
+		if(canPlayRun)
 		{
-			runBOOL123 = false;
+			canPlayRun = false;
 			if(!anim.GetCurrentAnimatorStateInfo(0).IsName("run"))
 				anim.Play("run");
 			Invoke("runBOOLF",1f);
@@ -210,7 +210,7 @@ void Start () {
     }
 	
 	void runBOOLF(){
-		runBOOL123 = true;
+		canPlayRun = true;
 	}
 
 
@@ -231,12 +231,12 @@ void Start () {
 		}
 		else{
 
-			float d11 = Vector3.Distance(transform.position,target.position);
+			float targetDistance = Vector3.Distance(transform.position,target.position);
 
 
 			// Within checkDistance the enemy stops and attacks; beyond it, it chases via NavMesh,
 			// or idles when NOT_NAVMESH_ is set.
-			if(d11 < checkDistance ){
+			if(targetDistance < checkDistance ){
 
 				if(!NOT_NAVMESH_){
 					navAgent.Stop ();

@@ -146,15 +146,15 @@ void Start () {
 
 
 	
-	bool runBOOL123=true;
+	bool canPlayRun=true;
     void runF()
     {
 		attack_bool = false;
 		anim.SetBool ("run", true);
 		anim.SetBool ("attack", false);
-		if(runBOOL123)
+		if(canPlayRun)
 		{
-			runBOOL123 = false;
+			canPlayRun = false;
 			if(!anim.GetCurrentAnimatorStateInfo(0).IsName("run"))
 				anim.Play("run");
 			Invoke("runBOOLF",1f);
@@ -162,18 +162,18 @@ void Start () {
     }
 	
 	void runBOOLF(){
-		runBOOL123 = true;
+		canPlayRun = true;
 	}
 	
 	void mechanism(){
 		
 		
-		float d11 = Vector3.Distance(transform.position,BASE_POSITION);
-		float d12 = Vector3.Distance(transform.position,target.position);
+		float baseDistance = Vector3.Distance(transform.position,BASE_POSITION);
+		float targetDistance = Vector3.Distance(transform.position,target.position);
 		
 		// Too far from home or from the player: head back home and drop to idle, which the checks
 		// below then re-evaluate in the same step.
-		if((d11 > attackDistance || d12 > attackDistance)){
+		if((baseDistance > attackDistance || targetDistance > attackDistance)){
 
 
 			runF();
@@ -185,21 +185,19 @@ void Start () {
 			
 			if(ANIM_STATE ==animStates.idle){
 
-				float d11z = Vector3.Distance(BASE_POSITION,target.position);
+				float targetBaseDistance = Vector3.Distance(BASE_POSITION,target.position);
 
 				// Re-engages only when the player is inside attackDistance of the spawn point, not
 				// of the enemy.
-				if(d11z < attackDistance){
+				if(targetBaseDistance < attackDistance){
 			
 					navAgent.Resume ();
 
 					ANIM_STATE = animStates.attack;
 					 }else{
 						
-					float d11v = Vector3.Distance(transform.position,BASE_POSITION);
-
 					// Stops only within 3 units of home, so it keeps walking back until then.
-					if(d11v < 3)
+					if(baseDistance < 3)
 					{
 						idleF();
 						navAgent.Stop ();
@@ -209,19 +207,18 @@ void Start () {
 			}else if(ANIM_STATE == animStates.attack){
 					
 
-					float d11zv = Vector3.Distance(transform.position,target.position);
 				
 				
 				
-				if(d11zv < attackDistance){
+				if(targetDistance < attackDistance){
 
 					if(DEBUG_BOOL)
-						print (d11zv);
+						print (targetDistance);
 
 					// checkDistance should be below attackDistance; with both at the default 10
 					// the chase branch can never run and the enemy attacks only when already
 					// close.
-					if(d11zv > checkDistance){
+					if(targetDistance > checkDistance){
 							runF();
 						navAgent.Resume ();
 						navAgent.SetDestination(target.position);

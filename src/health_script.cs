@@ -68,14 +68,14 @@ public GameObject dead_parts;
 
 		HEALTH_Cube.transform.localScale = Vector3.zero;
 
-		Material z =new Material(mat_shad);
+		Material deadMaterial =new Material(mat_shad);
 
-		z.color = mat_colr;
+		deadMaterial.color = mat_colr;
 
 		Material [] mats = rend.materials;
 		// index_mat must be a valid slot of rend.materials; the array is copied, edited, then
 		// assigned back so the change takes effect.
-		mats[index_mat] = z;
+		mats[index_mat] = deadMaterial;
 		rend.materials = mats;
 
 		// Releases every Rigidbody constraint so the wreck can tumble.
@@ -294,10 +294,10 @@ public GameObject dead_parts;
 		
 		if(HEALTH_Cube)
 		{
-			Vector3 vd = HEALTH_Cube.transform.localScale;
+			Vector3 barScale = HEALTH_Cube.transform.localScale;
 			
 			// Bar width is the health fraction, e.g. 4 of 10 gives x scale 0.4.
-			HEALTH_Cube.transform.localScale = new Vector3(current_health /total_health*1 ,vd.y,vd.z);
+			HEALTH_Cube.transform.localScale = new Vector3(current_health /total_health*1 ,barScale.y,barScale.z);
 		}
 		
 

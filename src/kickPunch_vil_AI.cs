@@ -51,10 +51,10 @@ public class kickPunch_vil_AI : MonoBehaviour
     void getHero()
     {
         transform.LookAt(heroStates.player.transform);
-        float abc = Vector3.Distance(gameObject.transform.position, heroStates.player.transform.position);
+        float heroDistance = Vector3.Distance(gameObject.transform.position, heroStates.player.transform.position);
         // attack stays true while the hero is in range, so moreAttack starts only once per
         // approach.
-        if (abc < minDistance)
+        if (heroDistance < minDistance)
         {
             if (!attack && !isDead)
             {

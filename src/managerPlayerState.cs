@@ -24,7 +24,7 @@ public class managerPlayerState : MonoBehaviour {
 	public GamePlayController gpc;
 
 	public float timeToRecover = 1.0f;
-	bool alreadyI = false;
+	bool switching = false;
 
 	[System.Serializable]
 	public struct alpha {
@@ -41,10 +41,10 @@ public class managerPlayerState : MonoBehaviour {
 		
 	}
 	void Update(){
-		// alreadyI blocks a second toggle until timeToRecoverF runs, so a held or repeated F / b4
+		// switching blocks a second toggle until timeToRecoverF runs, so a held or repeated F / b4
 		// press cannot start a new switch while the previous one is still in its delayed phase.
-		if (Input.GetKeyDown (KeyCode.F) && !alreadyI || CnInputManager.GetButtonDown("b4") && !alreadyI) {
-			alreadyI = true;
+		if (Input.GetKeyDown (KeyCode.F) && !switching || CnInputManager.GetButtonDown("b4") && !switching) {
+			switching = true;
 			print (1);
 			callME ();
 			Invoke ("timeToRecoverF",timeToRecover);
@@ -55,12 +55,12 @@ public class managerPlayerState : MonoBehaviour {
 	}
 
 	void timeToRecoverF(){
-		alreadyI = false;
+		switching = false;
 	}
-	void vcSettings(alpha ab){
-		vc.distance = ab.distance;
-		vc.height = ab.height;
-		vc.Angle = ab.xAngle;
+	void vcSettings(alpha setting){
+		vc.distance = setting.distance;
+		vc.height = setting.height;
+		vc.Angle = setting.xAngle;
 
 	}
 

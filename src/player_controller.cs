@@ -43,7 +43,7 @@ public class player_controller : MonoBehaviour
     /// </summary>
     static bool ATTACKB = false;
     public Image erd;
-    int cd;
+    int hitCount;
     Vector3 CurrentTarget;
     public Transform GunIk;
     RaycastHit hit;
@@ -131,9 +131,9 @@ public class player_controller : MonoBehaviour
     /// </summary>
     public void DAMAGE1()
     {
-        cd++;
-        // With cd starting at 0, hits 5, 10, 15 and so on interrupt whatever is playing.
-        if (cd % 5 == 0)
+        hitCount++;
+        // With hitCount starting at 0, hits 5, 10, 15 and so on interrupt whatever is playing.
+        if (hitCount % 5 == 0)
         {
             attackBB("getDamage1");
         }
@@ -213,12 +213,12 @@ public class player_controller : MonoBehaviour
     IEnumerator pickup_I_after()
     {
         yield return new WaitUntil(() => (anim.GetCurrentAnimatorStateInfo(0).IsName("pickup2")));
-        var tpm = GameObject.Find("pickObj" + playerPrefz.getCurrentLevel());
+        var pickObj = GameObject.Find("pickObj" + playerPrefz.getCurrentLevel());
         GetComponent<chaseManager>().level_init_ALL();
-        tpm.GetComponent<MapMarker>().isActive = false;
+        pickObj.GetComponent<MapMarker>().isActive = false;
         // One short wait between turning off the map marker and deactivating the object.
         yield return new WaitForSeconds(0.01f);
-        tpm.SetActive(false);
+        pickObj.SetActive(false);
         mainScript.evadeTextShow();
         yield return new WaitUntil(() => (anim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.9f));
         ATTACKB = false;
@@ -362,15 +362,15 @@ public class player_controller : MonoBehaviour
     /// true means aiming: gun in hand, crosshair on, FOV 45 and lower look sensitivity; false
     /// restores FOV 60 and the wider input values.
     /// </summary>
-    void gunVice(bool boolCV)
+    void gunVice(bool armed)
     {
-        anim.SetBool("aim", boolCV);
-        laserGun.gunInHand.SetActive(boolCV);
-        laserGun.gunInBack.SetActive(!boolCV);
-        G_IKS.doNow = boolCV;
-        shoot_Button.SetActive(boolCV);
-        cross_Hair.SetActive(boolCV);
-        if (boolCV)
+        anim.SetBool("aim", armed);
+        laserGun.gunInHand.SetActive(armed);
+        laserGun.gunInBack.SetActive(!armed);
+        G_IKS.doNow = armed;
+        shoot_Button.SetActive(armed);
+        cross_Hair.SetActive(armed);
+        if (armed)
         {
             statics_.crossHair = 2;
             Camera.main.GetComponent<ThirdPersonOrbitCamBasic>().SetFOV(45f);

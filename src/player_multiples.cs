@@ -49,10 +49,10 @@ public class player_multiples : player_controller_simple
         }
     }
 
-    public void PLAY_A(string abc)
+    public void PLAY_A(string animName)
     {
         canPlayNative = false;
-        anim.Play(abc);
+        anim.Play(animName);
     }
     public void card()
     {

@@ -127,10 +127,10 @@ int fcount=0;
 		fcount++;
 
 		forward_movement ();
-			float dd = Vector3.Distance(transform.position,points_list[current_index].position);
+			float pointDistance = Vector3.Distance(transform.position,points_list[current_index].position);
 			// pointB latches so one arrival within 5 units advances the index once; it clears 1 s
 			// after the advance.
-			if( dd < 5f && !pointB){
+			if( pointDistance < 5f && !pointB){
 				pointB = true;
 				reset_turn ();
 				
@@ -139,7 +139,7 @@ int fcount=0;
 			if(fcount%5==0){
 			// More than 20 units from the waypoint with under half breath, the swimmer pitches to
 			// -40 degrees, nose up.
-			if(dd>20f&&BREATH_BAR<.5f){
+			if(pointDistance>20f&&BREATH_BAR<.5f){
 				
 				transform.rotation = Quaternion.Lerp(transform.rotation,Quaternion.Euler(new Vector3(-40,transform.localEulerAngles.y,0)),turn_lerp_time);
 
