@@ -297,7 +297,7 @@ public GameObject dead_parts;
 			Vector3 barScale = HEALTH_Cube.transform.localScale;
 			
 			// Bar width is the health fraction, e.g. 4 of 10 gives x scale 0.4.
-			HEALTH_Cube.transform.localScale = new Vector3(current_health /total_health*1 ,barScale.y,barScale.z);
+			HEALTH_Cube.transform.localScale = new Vector3(current_health /total_health ,barScale.y,barScale.z);
 		}
 		
 

@@ -34,11 +34,11 @@ public class swim_controller : MonoBehaviour
 		// by 1.4; normal_speed is never scaled.
 		if (res == 1) {
 		} else if (res == 2) {
-			UnityEngine.MonoBehaviour.print("second");
+			print("second");
 			run_speed *= 1.2f;
 			sprint_speed *= 1.2f;
 		} else if (res == 0) {
-			UnityEngine.MonoBehaviour.print("third");
+			print("third");
 			run_speed *= 1.4f;
 			sprint_speed *= 1.4f;
 		}
