@@ -200,7 +200,7 @@ void Start () {
 			canPlayRun = false;
 			if(!anim.GetCurrentAnimatorStateInfo(0).IsName("run"))
 				anim.Play("run");
-			Invoke("runBOOLF",1f);
+			Invoke("canPlayRunTrue",1f);
 		}
 
 		if(muzzleFlash){
@@ -209,7 +209,7 @@ void Start () {
 
     }
 	
-	void runBOOLF(){
+	void canPlayRunTrue(){
 		canPlayRun = true;
 	}
 

@@ -157,11 +157,11 @@ void Start () {
 			canPlayRun = false;
 			if(!anim.GetCurrentAnimatorStateInfo(0).IsName("run"))
 				anim.Play("run");
-			Invoke("runBOOLF",1f);
+			Invoke("canPlayRunTrue",1f);
 		}
     }
 	
-	void runBOOLF(){
+	void canPlayRunTrue(){
 		canPlayRun = true;
 	}
 	

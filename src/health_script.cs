@@ -245,12 +245,12 @@ public GameObject dead_parts;
 			DECREASE_PROCEDURE(1f);
 			canAttackENEMY = false;
 
-			Invoke("CAET",0.5f);
+			Invoke("canAttackENEMYTrue",0.5f);
 		}
 		
 	}
 
-	void CAET(){
+	void canAttackENEMYTrue(){
 		canAttackENEMY = true;
 	}
 
